@@ -1,0 +1,98 @@
+using Microsoft.Extensions.Logging;
+using System.Text;
+
+namespace Diagnostics.Logging;
+
+public sealed class LogFormatter : ILogFormatter
+{
+    public string FormatEntry(LogEntry entry, LogFormat mode)
+    {
+        string category;
+        string cleanMessage;
+        string body;
+        category = ShortCategory(entry.b());
+        cleanMessage = Sanitize(entry.c());
+        // Both formats start from the same prefix. The first uses a one-letter level code; the
+        // other uses the full level name.
+        body = mode == LogFormat.a ? $"{al.at.n()}{entry.a().ToString(al.at.x())}{al.at.O()}{GetLevelCode(entry.B())}{al.at.T()}{category}{al.at.Y()}{cleanMessage}" : $"{al.at.n()}{entry.a().ToString(al.at.y())}{al.at.Z()}{GetLevelName(entry.B())}{al.at.Z()}{category}{al.at.O()}{cleanMessage}";
+        if (entry.f_ == null)
+        {
+            return body;
+        }
+        // Exception text goes through Sanitize too, but keeps its own line breaks, so a single
+        // entry can span several lines.
+        return $"{body}{global::System.Environment.NewLine}{Sanitize(entry.f_.ToString())}";
+    }
+
+    public static string GetLevelName(LogLevel level) => level switch
+    {
+        LogLevel.Trace => al.at.z(),
+        LogLevel.Debug => al.at.aA(),
+        LogLevel.Information => al.at.aa(),
+        LogLevel.Warning => al.at.aB(),
+        LogLevel.Error => al.at.ab(),
+        LogLevel.Critical => al.at.aC(),
+        _ => al.at.ac()
+    };
+
+    public static char GetLevelCode(LogLevel level) => level switch
+    {
+        LogLevel.Trace => 'T',
+        LogLevel.Debug => 'D',
+        LogLevel.Information => 'I',
+        LogLevel.Warning => 'W',
+        LogLevel.Error => 'E',
+        LogLevel.Critical => 'C',
+        _ => 'N'
+    };
+
+    public static string ShortCategory(string categoryName)
+    {
+        int separatorIndex;
+        if (string.IsNullOrWhiteSpace(categoryName))
+        {
+            return al.at.E();
+        }
+        separatorIndex = categoryName.LastIndexOf('.');
+        // A trailing dot, or no dot at all, returns the whole name. For example, "A.B." stays
+        // "A.B." rather than becoming empty.
+        if (separatorIndex < 0 || separatorIndex >= categoryName.Length - 1)
+        {
+            return categoryName;
+        }
+        return categoryName[(separatorIndex + 1)..];
+    }
+
+    public static string Sanitize(string message)
+    {
+        StringBuilder builder;
+        if (string.IsNullOrEmpty(message))
+        {
+            return string.Empty;
+        }
+        builder = new StringBuilder(message.Length);
+        foreach (char character in message)
+        {
+            if (character == '→')
+            {
+                builder.Append(al.at.aD());
+                continue;
+            }
+            // Tabs, line breaks and printable ASCII (space to '~') pass through unchanged. Every
+            // other character becomes one '?', so the output length equals the input length except
+            // where the arrow substitution changes it.
+            if (character is '\n' or '\r' or '\t' || (character >= ' ' && character <= '~'))
+            {
+                builder.Append(character);
+                continue;
+            }
+            builder.Append('?');
+        }
+        return builder.ToString();
+    }
+
+    /// <summary>
+    /// Sanitize runs first, so the replacements only ever see characters it kept.
+    /// </summary>
+    public static string EscapeSpecialCharacters(string message) => Sanitize(message).Replace(al.at.ad(), al.at.aE(), StringComparison.Ordinal).Replace(al.at.ae(), al.at.aF(), StringComparison.Ordinal).Replace(al.at.af(), al.at.aG(), StringComparison.Ordinal);
+}

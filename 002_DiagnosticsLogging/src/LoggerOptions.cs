@@ -1,0 +1,173 @@
+/*
+ * Holds the settings shared by the logging parts: the category fallback, level and layout
+ * switches, file location and naming, encryption, color and redaction. The values are plain fields
+ * with getter and setter methods, and the constructor sets their defaults. The encryption key can
+ * only be set through two methods that check it first. The file sink, the console sink and the
+ * category logger read these values when they are built or on each write.
+ */
+using System;
+using System.Collections.Generic;
+using System.Runtime.InteropServices;
+using App.Strings;
+using Microsoft.Extensions.Logging;
+
+namespace Diagnostics.Logging
+{
+    public sealed class LoggerOptions
+    {
+        public const string InternalDeviceMarker =
+            "JALBEVIO_INTERNAL_DEVICE";
+
+        private string logDirectory;
+        private string defaultCategory;
+        private bool verbose;
+        private LogLevel minimumLevel;
+        private bool includeScopes;
+        private bool includeTimestamp;
+        private bool includeCategory;
+        private bool includeLevel;
+        private string directory;
+        private string fileName;
+        private string pointerFileName;
+        private string encryptionKey;
+        private bool useColors;
+        private bool redactSensitive;
+        /// <summary>
+        /// The list reference is fixed, but its contents can still be changed through
+        /// SensitiveKeys.
+        /// </summary>
+        private readonly IList<string> sensitiveKeys;
+
+        /// <summary>
+        /// The file sink uses this to build a folder under application data, and only when
+        /// GetDirectory is blank.
+        /// </summary>
+        public string LogDirectory
+        {
+            get => logDirectory;
+            set => logDirectory = value;
+        }
+
+        /// <summary>
+        /// The category that category loggers use when no registration names one for their type.
+        /// </summary>
+        public string DefaultCategory
+        {
+            get => defaultCategory;
+            set => defaultCategory = value;
+        }
+
+        public bool GetVerbose() => verbose;
+
+        public void SetVerbose(bool value) => verbose = value;
+
+        public LogLevel GetMinimumLevel() => minimumLevel;
+
+        public void SetMinimumLevel(LogLevel value) => minimumLevel = value;
+
+        public bool GetIncludeScopes() => includeScopes;
+
+        public void SetIncludeScopes(bool value) => includeScopes = value;
+
+        public bool GetIncludeTimestamp() => includeTimestamp;
+
+        public void SetIncludeTimestamp(bool value) => includeTimestamp = value;
+
+        public bool GetIncludeCategory() => includeCategory;
+
+        public void SetIncludeCategory(bool value) => includeCategory = value;
+
+        public bool GetIncludeLevel() => includeLevel;
+
+        public void SetIncludeLevel(bool value) => includeLevel = value;
+
+        /// <summary>
+        /// When set, this takes precedence over LogDirectory in the file sink.
+        /// </summary>
+        public string GetDirectory() => directory;
+
+        public void SetDirectory(string value) => directory = value;
+
+        public string GetFileName() => fileName;
+
+        public void SetFileName(string value) => fileName = value;
+
+        public string GetPointerFileName() => pointerFileName;
+
+        public void SetPointerFileName(string value) => pointerFileName = value;
+
+        public string GetEncryptionKey() => encryptionKey;
+
+        /// <summary>
+        /// Private, so only the two checking methods below can set the key.
+        /// </summary>
+        private void SetEncryptionKey(string value) => encryptionKey = value;
+
+        public bool GetUseColors() => useColors;
+
+        public void SetUseColors(bool value) => useColors = value;
+
+        public bool GetRedactSensitive() => redactSensitive;
+
+        public void SetRedactSensitive(bool value) => redactSensitive = value;
+
+        public IList<string> SensitiveKeys => sensitiveKeys;
+
+        /// <summary>
+        /// Uses the given key only while the environment variable named by the resource text is
+        /// unset. If that variable is set, even to an empty value, the key is cleared and file
+        /// encryption is off; this also replaces any key set earlier.
+        /// </summary>
+        public void SetEncryptionKeyFallback(string key)
+        {
+            ArgumentException.ThrowIfNullOrWhiteSpace(
+                key,
+                StringResources.ResourceText06());
+
+            SetEncryptionKey(
+                Environment.GetEnvironmentVariable(
+                    StringResources.ResourceText07()) is null
+                    ? key
+                    : null);
+        }
+
+        /// <summary>
+        /// Always sets the key, whatever the environment variable holds.
+        /// </summary>
+        public void SetEncryptionKeyExplicit(string key)
+        {
+            ArgumentException.ThrowIfNullOrWhiteSpace(
+                key,
+                StringResources.ResourceText06());
+
+            SetEncryptionKey(key);
+        }
+
+        /// <summary>
+        /// Scopes, verbose output, colors and redaction start off. Directory, file name, pointer
+        /// name and key start null, so the file sink uses its fallbacks and writes plain text.
+        /// </summary>
+        public LoggerOptions()
+        {
+            logDirectory = StringResources.ResourceText08();
+            defaultCategory = StringResources.ResourceText09();
+            minimumLevel = LogLevel.Information;
+            includeTimestamp = true;
+            includeCategory = true;
+            includeLevel = true;
+            var capacity = 6;
+            var localFunction = new List<string>(capacity);
+            // SetCount makes the six slots exist before the span fills them; without it the span
+            // would be empty and the assignments below would throw.
+            CollectionsMarshal.SetCount(localFunction, capacity);
+            var button = CollectionsMarshal.AsSpan(localFunction);
+            button[0] = StringResources.ResourceText10();
+            button[1] = StringResources.ResourceText11();
+            button[2] = StringResources.ResourceText12();
+            button[3] = StringResources.ResourceText13();
+            button[4] = StringResources.ResourceText14();
+            button[5] = StringResources.ResourceText15();
+            sensitiveKeys = localFunction;
+        }
+    }
+}

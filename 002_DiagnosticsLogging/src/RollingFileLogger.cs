@@ -1,0 +1,148 @@
+using Microsoft.Extensions.Logging;
+
+namespace Diagnostics.Logging;
+
+public sealed class RollingFileLogger : ILogWriter, ILogStore, IDisposable
+{
+    private readonly StreamWriter? writer;
+    private readonly int maxBufferedEntries;
+    private readonly List<string> recentLines = [];
+    private readonly object sync = new();
+    private bool disposed;
+    private readonly string filePath;
+    private readonly string latestFilePath;
+
+    public RollingFileLogger(string fileNamePrefix, string directory, int maxBufferedEntries = 100, string? latestLogFileName = null)
+    {
+        // The prefix is validated here, but the file name below is built from the timestamp
+        // format.
+        ArgumentException.ThrowIfNullOrWhiteSpace(fileNamePrefix, al.at.ag());
+        this.maxBufferedEntries = maxBufferedEntries;
+        global::System.IO.Directory.CreateDirectory(directory);
+        string fileName;
+        fileName = $"{DateTimeOffset.Now.ToString(al.at.U())}{al.at.u()}";
+        filePath = global::System.IO.Path.Combine(directory, fileName);
+        latestFilePath = global::System.IO.Path.Combine(directory, latestLogFileName ?? al.at.aH());
+        try
+        {
+            // CreateNew fails if a file with the same timestamped name already exists. Any failure
+            // in this block leaves writer null, and file writes are then silently skipped while
+            // recent lines are still kept.
+            writer = new StreamWriter(new FileStream(GetFilePath(), FileMode.CreateNew, FileAccess.Write, FileShare.Read)) { AutoFlush = true };
+            WriteToFile(al.at.aa(), al.at.ah() + GetFilePath());
+            // The pointer is written only after the file opens successfully.
+            WriteLatestFilePointer();
+        }
+        catch
+        {
+            writer = null;
+        }
+    }
+
+    public string GetFilePath() => filePath;
+
+    public string GetLatestFilePath() => latestFilePath;
+
+    public void WriteInformation(string message) => WriteInformationEntry(al.at.aI(), message);
+
+    public void WriteDebug(string message) => WriteToFile(al.at.aA(), message);
+
+    /// <summary>
+    /// Exception and error writes go only to the file, never to the recent-line buffer.
+    /// </summary>
+    public void WriteException(string message, Exception exception) => WriteErrorWithException(exception, message);
+
+    public void WriteInformationEntry(string category, string message)
+    {
+        AddRecentLine(message);
+        WriteToFile(al.at.aa(), message);
+    }
+
+    public void WriteWarningEntry(string category, string message)
+    {
+        AddRecentLine(al.at.m() + message);
+        WriteToFile(al.at.aB(), message);
+    }
+
+    public void WriteErrorEntry(string category, string message)
+    {
+        AddRecentLine(al.at.N() + message);
+        WriteToFile(al.at.ab(), message);
+    }
+
+    public IReadOnlyList<string> GetRecentLines(int count)
+    {
+        lock (sync)
+        {
+            return [.. recentLines.TakeLast(count)];
+        }
+    }
+
+    public void ClearRecentLines()
+    {
+        lock (sync)
+        {
+            recentLines.Clear();
+        }
+    }
+
+    public void WriteErrorWithException(Exception exception, string message, IReadOnlyDictionary<string, string>? properties = null) => WriteToFile(al.at.ab(), $"{message}{al.at.M()}{exception}");
+
+    public void Dispose()
+    {
+        lock (sync)
+        {
+            if (disposed)
+            {
+                return;
+            }
+            // The closing line is written before disposed is set, because WriteToFile ignores
+            // writes once disposed is true.
+            WriteToFile(al.at.aa(), al.at.ai());
+            disposed = true;
+            writer?.Dispose();
+        }
+    }
+
+    private void AddRecentLine(string message)
+    {
+        DateTimeOffset timestamp;
+        timestamp = DateTimeOffset.Now;
+        lock (sync)
+        {
+            recentLines.Add($"{al.at.n()}{timestamp.ToString(al.at.x())}{al.at.O()}{message}");
+            // Only one line is dropped per add, which is enough because the buffer grows by one
+            // line at a time. With maxBufferedEntries at 0 or below, every added line is dropped
+            // straight away.
+            if (recentLines.Count > maxBufferedEntries)
+            {
+                recentLines.RemoveAt(0);
+            }
+        }
+    }
+
+    private void WriteToFile(string category, string message)
+    {
+        lock (sync)
+        {
+            if (disposed)
+            {
+                return;
+            }
+            writer?.WriteLine($"{DateTimeOffset.Now.ToString(al.at.y())}{al.at.aJ()}{category}{al.at.O()}{message}");
+        }
+    }
+
+    private void WriteLatestFilePointer()
+    {
+        try
+        {
+            global::System.IO.File.WriteAllText(GetLatestFilePath(), GetFilePath());
+        }
+        catch
+        {
+            // A failed pointer write is logged as a warning into the log file itself.
+            WriteToFile(al.at.aB(), al.at.aj() + GetLatestFilePath());
+        }
+    }
+}
