@@ -24,7 +24,7 @@ public sealed partial class CategorizedLoggerProvider : ILoggerProvider, IDispos
         // Registrations whose type has no full name are dropped. Nested type names have '+' turned
         // into '.', so "Outer+Inner" matches the "Outer.Inner" category. When two registrations
         // map the same type, the last one wins.
-        categoryNames = (categoryRegistrations ?? []).Where(registration => !string.IsNullOrWhiteSpace(registration.a().FullName)).GroupBy(registration => registration.a().FullName!.Replace('+', '.'), StringComparer.Ordinal).ToDictionary(group => group.Key, group => group.Last().B(), StringComparer.Ordinal);
+        categoryNames = (categoryRegistrations ?? []).Where(registration => !string.IsNullOrWhiteSpace(registration.GetServiceType().FullName)).GroupBy(registration => registration.GetServiceType().FullName!.Replace('+', '.'), StringComparer.Ordinal).ToDictionary(group => group.Key, group => group.Last().GetName(), StringComparer.Ordinal);
     }
 
     public ILogger CreateLogger(string categoryName)
@@ -82,7 +82,7 @@ public sealed partial class CategorizedLoggerProvider : ILoggerProvider, IDispos
         /// LogLevel.None is never enabled, even when the configured minimum would allow it.
         /// Exclusion is checked on every call.
         /// </summary>
-        public bool IsEnabled(LogLevel logLevel) => logLevel != LogLevel.None && logLevel >= options.b() && !IsExcluded(categoryName);
+        public bool IsEnabled(LogLevel logLevel) => logLevel != LogLevel.None && logLevel >= options.GetMinimumLevel() && !IsExcluded(categoryName);
 
         private bool IsExcluded(string name)
         {
@@ -91,7 +91,7 @@ public sealed partial class CategorizedLoggerProvider : ILoggerProvider, IDispos
             // An exclusion matches either as an ordinal prefix of the full category or as an exact
             // match of the last dotted segment. For example, "Sample" excludes "App.Sample" but
             // not "App.SampleX".
-            return options.d_.Any(excluded => name.StartsWith(excluded, StringComparison.Ordinal) || shortName.Equals(excluded, StringComparison.Ordinal));
+            return options.ExcludedCategories.Any(excluded => name.StartsWith(excluded, StringComparison.Ordinal) || shortName.Equals(excluded, StringComparison.Ordinal));
         }
 
         private static void AppendScope(object? scope, ScopeState state)

@@ -1,6 +1,5 @@
 /*
- * Provides a sink that accepts entries and writes nothing, so adding it to the composite sink
- * produces no output.
+ * Writes each entry to standard output as one line in the formatter's compact layout.
  */
 namespace Diagnostics.Logging
 {
@@ -15,6 +14,7 @@ namespace Diagnostics.Logging
 
         public void Write(LogEntry entry)
         {
+            Console.WriteLine(_formatter.FormatEntry(entry, LogFormat.Compact));
         }
     }
 }

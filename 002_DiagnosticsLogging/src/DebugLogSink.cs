@@ -37,7 +37,7 @@ namespace Diagnostics.Logging
 
                 // Entries whose properties carry the state marker get the short form; all other
                 // entries use the formatter's default layout.
-                WriteConsoleLine(entry.GetLevel(), FormatStructuredScope(entry) ?? _formatter.Describe(entry, LogFormat.Default));
+                WriteConsoleLine(entry.GetLevel(), FormatStructuredScope(entry) ?? _formatter.FormatEntry(entry, LogFormat.Default));
             }
             finally
             {

@@ -106,7 +106,7 @@ namespace Diagnostics.Logging
                     Scopes: entry.Scopes,
                     Properties: entry.Properties);
 
-                var formatted = _formatter.Describe(sanitized, LogFormat.Default);
+                var formatted = _formatter.FormatEntry(sanitized, LogFormat.Default);
 
                 var textWriter = _writer;
                 if (textWriter is null)

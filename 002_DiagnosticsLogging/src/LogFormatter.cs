@@ -10,18 +10,18 @@ public sealed class LogFormatter : ILogFormatter
         string category;
         string cleanMessage;
         string body;
-        category = ShortCategory(entry.b());
-        cleanMessage = Sanitize(entry.c());
+        category = ShortCategory(entry.GetCategory());
+        cleanMessage = Sanitize(entry.GetMessage());
         // Both formats start from the same prefix. The first uses a one-letter level code; the
         // other uses the full level name.
-        body = mode == LogFormat.a ? $"{al.at.n()}{entry.a().ToString(al.at.x())}{al.at.O()}{GetLevelCode(entry.B())}{al.at.T()}{category}{al.at.Y()}{cleanMessage}" : $"{al.at.n()}{entry.a().ToString(al.at.y())}{al.at.Z()}{GetLevelName(entry.B())}{al.at.Z()}{category}{al.at.O()}{cleanMessage}";
-        if (entry.f_ == null)
+        body = mode == LogFormat.Compact ? $"{al.at.n()}{entry.GetTimestamp().ToString(al.at.x())}{al.at.O()}{GetLevelCode(entry.GetLevel())}{al.at.T()}{category}{al.at.Y()}{cleanMessage}" : $"{al.at.n()}{entry.GetTimestamp().ToString(al.at.y())}{al.at.Z()}{GetLevelName(entry.GetLevel())}{al.at.Z()}{category}{al.at.O()}{cleanMessage}";
+        if (entry.Exception == null)
         {
             return body;
         }
         // Exception text goes through Sanitize too, but keeps its own line breaks, so a single
         // entry can span several lines.
-        return $"{body}{global::System.Environment.NewLine}{Sanitize(entry.f_.ToString())}";
+        return $"{body}{Environment.NewLine}{Sanitize(entry.Exception.ToString())}";
     }
 
     public static string GetLevelName(LogLevel level) => level switch

@@ -24,7 +24,7 @@ namespace Diagnostics.Logging
             // Otherwise the scope ends when the method returns, after the entry has been logged.
             using var scope = properties is null
                 ? default
-                : _logger.BeginScope(properties);
+                : _logger.BeginScope(properties.ToDictionary(pair => pair.Key, pair => (object?)pair.Value));
 
             _logger.LogError(exception, StringResources.ResourceText39(), message);
         }

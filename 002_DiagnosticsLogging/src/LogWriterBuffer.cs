@@ -61,6 +61,16 @@ namespace Diagnostics.Logging
             }
         }
 
+        public void WriteInformationEntry(string category, string message) => TrackEvent(category, message);
+
+        public void WriteWarningEntry(string category, string message) => RecordWithPrefix(category, message);
+
+        public void WriteErrorEntry(string category, string message) => SetProperty(category, message);
+
+        public IReadOnlyList<string> GetRecentLines(int count) => GetRecentEvents(count);
+
+        public void ClearRecentLines() => Reset();
+
         private void AddLine(string category, string message)
         {
             lock (_sync)

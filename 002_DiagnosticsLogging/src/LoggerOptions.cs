@@ -37,6 +37,15 @@ namespace Diagnostics.Logging
         /// SensitiveKeys.
         /// </summary>
         private readonly IList<string> sensitiveKeys;
+        private bool writeToConsole;
+        private bool writeToFile;
+        private bool writeToDebug;
+        private bool writeToBuffer;
+        private bool replaceGenericLogger;
+        /// <summary>
+        /// Fixed like sensitiveKeys; callers change its contents through ExcludedCategories.
+        /// </summary>
+        private readonly IList<string> excludedCategories = new List<string>();
 
         /// <summary>
         /// The file sink uses this to build a folder under application data, and only when
@@ -112,6 +121,35 @@ namespace Diagnostics.Logging
         public void SetRedactSensitive(bool value) => redactSensitive = value;
 
         public IList<string> SensitiveKeys => sensitiveKeys;
+
+        public bool GetWriteToConsole() => writeToConsole;
+
+        public void SetWriteToConsole(bool value) => writeToConsole = value;
+
+        public bool GetWriteToFile() => writeToFile;
+
+        public void SetWriteToFile(bool value) => writeToFile = value;
+
+        public bool GetWriteToDebug() => writeToDebug;
+
+        public void SetWriteToDebug(bool value) => writeToDebug = value;
+
+        public bool GetWriteToBuffer() => writeToBuffer;
+
+        public void SetWriteToBuffer(bool value) => writeToBuffer = value;
+
+        /// <summary>
+        /// When on, ILogger&lt;T&gt; resolves to CategoryLogger&lt;T&gt;, whose category comes from
+        /// the registrations.
+        /// </summary>
+        public bool GetReplaceGenericLogger() => replaceGenericLogger;
+
+        public void SetReplaceGenericLogger(bool value) => replaceGenericLogger = value;
+
+        /// <summary>
+        /// Categories the provider's loggers drop, by prefix or by last segment. Empty by default.
+        /// </summary>
+        public IList<string> ExcludedCategories => excludedCategories;
 
         /// <summary>
         /// Uses the given key only while the environment variable named by the resource text is

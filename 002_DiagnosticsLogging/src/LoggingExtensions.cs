@@ -38,7 +38,7 @@ public static class LoggingExtensions
         options = CreateOptions(configure);
         // The framework filter is set to the same minimum that CategoryLogger.IsEnabled checks, so
         // levels below it are dropped before reaching the provider.
-        builder.SetMinimumLevel(options.b());
+        builder.SetMinimumLevel(options.GetMinimumLevel());
         builder.Services.AddSingleton(options);
         builder.Services.AddSingleton<ILogFormatter, LogFormatter>();
         builder.Services.AddSingleton<ILogBuffer>(_ => new InMemoryLogBuffer());
@@ -59,23 +59,23 @@ public static class LoggingExtensions
     /// </summary>
     public static ILoggingBuilder AddDebugLogging(this ILoggingBuilder builder, Action<LoggerOptions>? configure = null) => builder.AddConfiguredLogging(options =>
     {
-        options.A(LogLevel.Debug);
-        options.a(false);
-        options.B(true);
-        options.b(true);
-        options.C(true);
-        options.A(true);
+        options.SetMinimumLevel(LogLevel.Debug);
+        options.SetRedactSensitive(false);
+        options.SetReplaceGenericLogger(true);
+        options.SetWriteToBuffer(true);
+        options.SetWriteToFile(true);
+        options.SetWriteToDebug(true);
         configure?.Invoke(options);
     });
 
     public static ILoggingBuilder AddInformationLogging(this ILoggingBuilder builder, Action<LoggerOptions>? configure = null) => builder.AddConfiguredLogging(options =>
     {
-        options.A(LogLevel.Information);
-        options.a(true);
-        options.B(false);
-        options.b(true);
-        options.C(true);
-        options.c(true);
+        options.SetMinimumLevel(LogLevel.Information);
+        options.SetRedactSensitive(true);
+        options.SetReplaceGenericLogger(false);
+        options.SetWriteToBuffer(true);
+        options.SetWriteToFile(true);
+        options.SetWriteToConsole(true);
         configure?.Invoke(options);
     });
 
@@ -85,10 +85,10 @@ public static class LoggingExtensions
     /// </summary>
     public static ILoggingBuilder AddConsoleLogging(this ILoggingBuilder builder, bool useDebugLevel, Action<LoggerOptions>? configure = null) => builder.AddInformationLogging(options =>
     {
-        options.b_ = al.at.X();
-        options.A(useDebugLevel ? LogLevel.Debug : LogLevel.Information);
-        options.b(false);
-        options.C(false);
+        options.DefaultCategory = al.at.X();
+        options.SetMinimumLevel(useDebugLevel ? LogLevel.Debug : LogLevel.Information);
+        options.SetWriteToBuffer(false);
+        options.SetWriteToFile(false);
         configure?.Invoke(options);
     });
 
@@ -117,19 +117,19 @@ public static class LoggingExtensions
         List<ILogSink> sinks;
         formatter = provider.GetRequiredService<ILogFormatter>();
         sinks = [];
-        if (options.c())
+        if (options.GetWriteToConsole())
         {
             sinks.Add(new ConsoleLogSink(formatter));
         }
-        if (options.D())
+        if (options.GetWriteToFile())
         {
             sinks.Add(new FileLogSink(formatter, options));
         }
-        if (options.C())
+        if (options.GetWriteToDebug())
         {
             sinks.Add(new DebugLogSink(formatter, options));
         }
-        if (options.d())
+        if (options.GetWriteToBuffer())
         {
             // The buffer sink is the same singleton resolved as ILogBuffer, so entries written
             // here can be read back through that service.
@@ -142,10 +142,10 @@ public static class LoggingExtensions
     {
         // The ILogger<> replacement is opt-in. When it is off, the framework's default generic
         // logger stays registered.
-        if (!options.B())
+        if (!options.GetReplaceGenericLogger())
         {
             return;
         }
-        services.Replace(ServiceDescriptor.Singleton(typeof(Microsoft.Extensions.Logging.ILogger<>), typeof(TypedLogger<>)));
+        services.Replace(ServiceDescriptor.Singleton(typeof(Microsoft.Extensions.Logging.ILogger<>), typeof(CategoryLogger<>)));
     }
 }

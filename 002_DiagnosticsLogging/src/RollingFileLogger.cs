@@ -88,6 +88,8 @@ public sealed class RollingFileLogger : ILogWriter, ILogStore, IDisposable
 
     public void WriteErrorWithException(Exception exception, string message, IReadOnlyDictionary<string, string>? properties = null) => WriteToFile(al.at.ab(), $"{message}{al.at.M()}{exception}");
 
+    public void ReportException(Exception exception, string message, IReadOnlyDictionary<string, string>? properties = null) => WriteErrorWithException(exception, message, properties);
+
     public void Dispose()
     {
         lock (sync)

@@ -1,0 +1,10 @@
+namespace Diagnostics.Logging;
+
+public interface IApplicationLogger
+{
+    void LogInformation(string message);
+
+    void LogMessage(string message);
+
+    void LogFailure(string message, Exception? exception = null);
+}
