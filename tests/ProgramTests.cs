@@ -1,0 +1,23 @@
+using JalbevioHelper;
+using Microsoft.Extensions.Logging;
+
+namespace Tests;
+
+public class ProgramTests
+{
+    [Fact]
+    public void ReadContent_IsAcceptedByValidation_WhileOtherAndBlankTextAreNot()
+    {
+        using ILoggerFactory loggerFactory = LoggerFactory.Create(_ => { });
+        ContentProvider contentProvider = AppStartup.CreateFileService(loggerFactory);
+
+        string content = contentProvider.ReadContent();
+
+        Assert.Equal(Environment.MachineName, contentProvider.GetContentPair().Item1);
+        Assert.NotEqual(contentProvider.GetContentText(), content);
+        Assert.Equal(content, AppStartup.CreateFileService(loggerFactory).ReadContent());
+        Assert.True(contentProvider.ValidatePolishLanguage(" " + content + " "));
+        Assert.False(contentProvider.ValidatePolishLanguage(content + "x"));
+        Assert.False(contentProvider.ValidatePolishLanguage("   "));
+    }
+}
