@@ -34,6 +34,10 @@ public class ServiceTests
         }
         Assert.Contains(File.ReadAllLines(rolling.GetFilePath()), line => line.EndsWith("[Warning] slow"));
         Assert.Equal(rolling.GetFilePath(), File.ReadAllText(rolling.GetLatestFilePath()));
+
+        using RollingFileLogger other = new("audit", directory);
+        Assert.StartsWith("audit", Path.GetFileName(other.GetFilePath()));
+        Assert.True(File.Exists(other.GetFilePath()));
     }
 
     [Fact]
@@ -71,12 +75,12 @@ public class ServiceTests
 
         IReadOnlyList<LogEntry> entries = provider.GetRequiredService<ILogBuffer>().GetEntries();
         Assert.Equal(
-            [(LogLevel.Information, "START"), (LogLevel.Information, "STOP"), (LogLevel.Warning, "PAUSE"), (LogLevel.Error, "RESUME"), (LogLevel.Debug, "CANCEL")],
+            [(LogLevel.Information, "START"), (LogLevel.Information, "STOP"), (LogLevel.Warning, "PAUSE"), (LogLevel.Information, "RESUME"), (LogLevel.Debug, "CANCEL")],
             entries.Select(entry => (entry.GetLevel(), entry.Properties!["State"])));
         Assert.Equal("Completed", entries[1].Properties!["Outcome"]);
         Assert.False(entries[0].Properties!.ContainsKey("Outcome"));
-        Assert.Equal(["START: a", "STOP: b", "PAUSE: c", "CANCEL: e"], output.Split(Environment.NewLine, StringSplitOptions.RemoveEmptyEntries));
-        Assert.Equal("RESUME: d" + Environment.NewLine, error);
+        Assert.Equal(["START: a", "STOP: b", "PAUSE: c", "RESUME: d", "CANCEL: e"], output.Split(Environment.NewLine, StringSplitOptions.RemoveEmptyEntries));
+        Assert.Empty(error);
     }
 
     [Fact]

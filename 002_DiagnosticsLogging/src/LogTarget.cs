@@ -49,7 +49,7 @@ namespace Diagnostics.Logging
         public void Resume(string message)
         {
             Write(
-                Microsoft.Extensions.Logging.LogLevel.Error,
+                Microsoft.Extensions.Logging.LogLevel.Information,
                 StringResources.ResourceText33(),
                 message);
         }

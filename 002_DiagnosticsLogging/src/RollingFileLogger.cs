@@ -14,13 +14,12 @@ public sealed class RollingFileLogger : ILogWriter, ILogStore, IDisposable
 
     public RollingFileLogger(string fileNamePrefix, string directory, int maxBufferedEntries = 100, string? latestLogFileName = null)
     {
-        // The prefix is validated here, but the file name below is built from the timestamp
-        // format.
+        // The file name is the prefix followed by the timestamp.
         ArgumentException.ThrowIfNullOrWhiteSpace(fileNamePrefix, al.at.ag());
         this.maxBufferedEntries = maxBufferedEntries;
         global::System.IO.Directory.CreateDirectory(directory);
         string fileName;
-        fileName = $"{DateTimeOffset.Now.ToString(al.at.U())}{al.at.u()}";
+        fileName = $"{fileNamePrefix}-{DateTimeOffset.Now.ToString(al.at.U())}{al.at.u()}";
         filePath = global::System.IO.Path.Combine(directory, fileName);
         latestFilePath = global::System.IO.Path.Combine(directory, latestLogFileName ?? al.at.aH());
         try
