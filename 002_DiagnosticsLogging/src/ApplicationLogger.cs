@@ -17,12 +17,12 @@ public sealed class ApplicationLogger : IApplicationLogger
     /// </summary>
     public void LogInformation(string message)
     {
-        logger.LogInformation(al.at.s(), message);
+        logger.LogInformation(LogTexts.MessageTemplate(), message);
     }
 
     public void LogMessage(string message)
     {
-        logger.LogInformation(al.at.s(), message);
+        logger.LogInformation(LogTexts.MessageTemplate(), message);
     }
 
     /// <summary>
@@ -30,6 +30,6 @@ public sealed class ApplicationLogger : IApplicationLogger
     /// </summary>
     public void LogFailure(string message, Exception? exception = null)
     {
-        logger.LogError(exception, al.at.s(), message);
+        logger.LogError(exception, LogTexts.MessageTemplate(), message);
     }
 }

@@ -14,7 +14,7 @@ public sealed class LogFormatter : ILogFormatter
         cleanMessage = Sanitize(entry.GetMessage());
         // Both formats start from the same prefix. The first uses a one-letter level code; the
         // other uses the full level name.
-        body = mode == LogFormat.Compact ? $"{al.at.n()}{entry.GetTimestamp().ToString(al.at.x())}{al.at.O()}{GetLevelCode(entry.GetLevel())}{al.at.T()}{category}{al.at.Y()}{cleanMessage}" : $"{al.at.n()}{entry.GetTimestamp().ToString(al.at.y())}{al.at.Z()}{GetLevelName(entry.GetLevel())}{al.at.Z()}{category}{al.at.O()}{cleanMessage}";
+        body = mode == LogFormat.Compact ? $"{LogTexts.OpeningBracket()}{entry.GetTimestamp().ToString(LogTexts.TimeFormat())}{LogTexts.ClosingBracket()}{GetLevelCode(entry.GetLevel())}{LogTexts.Space()}{category}{LogTexts.MessageSeparator()}{cleanMessage}" : $"{LogTexts.OpeningBracket()}{entry.GetTimestamp().ToString(LogTexts.TimestampFormat())}{LogTexts.FieldSeparator()}{GetLevelName(entry.GetLevel())}{LogTexts.FieldSeparator()}{category}{LogTexts.ClosingBracket()}{cleanMessage}";
         if (entry.Exception == null)
         {
             return body;
@@ -26,13 +26,13 @@ public sealed class LogFormatter : ILogFormatter
 
     public static string GetLevelName(LogLevel level) => level switch
     {
-        LogLevel.Trace => al.at.z(),
-        LogLevel.Debug => al.at.aA(),
-        LogLevel.Information => al.at.aa(),
-        LogLevel.Warning => al.at.aB(),
-        LogLevel.Error => al.at.ab(),
-        LogLevel.Critical => al.at.aC(),
-        _ => al.at.ac()
+        LogLevel.Trace => LogTexts.TraceLevel(),
+        LogLevel.Debug => LogTexts.DebugLevel(),
+        LogLevel.Information => LogTexts.InformationLevel(),
+        LogLevel.Warning => LogTexts.WarningLevel(),
+        LogLevel.Error => LogTexts.ErrorLevel(),
+        LogLevel.Critical => LogTexts.CriticalLevel(),
+        _ => LogTexts.NoneLevel()
     };
 
     public static char GetLevelCode(LogLevel level) => level switch
@@ -51,7 +51,7 @@ public sealed class LogFormatter : ILogFormatter
         int separatorIndex;
         if (string.IsNullOrWhiteSpace(categoryName))
         {
-            return al.at.E();
+            return LogTexts.FallbackCategory();
         }
         separatorIndex = categoryName.LastIndexOf('.');
         // A trailing dot, or no dot at all, returns the whole name. For example, "A.B." stays
@@ -75,7 +75,7 @@ public sealed class LogFormatter : ILogFormatter
         {
             if (character == '→')
             {
-                builder.Append(al.at.aD());
+                builder.Append(LogTexts.ArrowReplacement());
                 continue;
             }
             // Tabs, line breaks and printable ASCII (space to '~') pass through unchanged. Every
@@ -94,5 +94,5 @@ public sealed class LogFormatter : ILogFormatter
     /// <summary>
     /// Sanitize runs first, so the replacements only ever see characters it kept.
     /// </summary>
-    public static string EscapeSpecialCharacters(string message) => Sanitize(message).Replace(al.at.ad(), al.at.aE(), StringComparison.Ordinal).Replace(al.at.ae(), al.at.aF(), StringComparison.Ordinal).Replace(al.at.af(), al.at.aG(), StringComparison.Ordinal);
+    public static string EscapeSpecialCharacters(string message) => Sanitize(message).Replace(LogTexts.CarriageReturn(), LogTexts.EscapedCarriageReturn(), StringComparison.Ordinal).Replace(LogTexts.LineFeed(), LogTexts.EscapedLineFeed(), StringComparison.Ordinal).Replace(LogTexts.Tab(), LogTexts.EscapedTab(), StringComparison.Ordinal);
 }

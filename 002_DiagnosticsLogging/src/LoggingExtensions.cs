@@ -85,7 +85,7 @@ public static class LoggingExtensions
     /// </summary>
     public static ILoggingBuilder AddConsoleLogging(this ILoggingBuilder builder, bool useDebugLevel, Action<LoggerOptions>? configure = null) => builder.AddInformationLogging(options =>
     {
-        options.DefaultCategory = al.at.X();
+        options.DefaultCategory = LogTexts.ConsoleCategory();
         options.SetMinimumLevel(useDebugLevel ? LogLevel.Debug : LogLevel.Information);
         options.SetWriteToBuffer(false);
         options.SetWriteToFile(false);
@@ -97,7 +97,7 @@ public static class LoggingExtensions
     /// <summary>
     /// A blank context returns the bare exception text with no separator.
     /// </summary>
-    public static string FormatException(Exception exception, string? context = null) => string.IsNullOrWhiteSpace(context) ? exception.ToString() : $"{context}{al.at.M()}{exception}";
+    public static string FormatException(Exception exception, string? context = null) => string.IsNullOrWhiteSpace(context) ? exception.ToString() : $"{context}{LogTexts.ExceptionSeparator()}{exception}";
 
     private static LoggerOptions CreateOptions(Action<LoggerOptions>? configure)
     {

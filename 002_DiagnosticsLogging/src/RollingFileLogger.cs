@@ -15,20 +15,20 @@ public sealed class RollingFileLogger : ILogWriter, ILogStore, IDisposable
     public RollingFileLogger(string fileNamePrefix, string directory, int maxBufferedEntries = 100, string? latestLogFileName = null)
     {
         // The file name is the prefix followed by the timestamp.
-        ArgumentException.ThrowIfNullOrWhiteSpace(fileNamePrefix, al.at.ag());
+        ArgumentException.ThrowIfNullOrWhiteSpace(fileNamePrefix, LogTexts.FileNamePrefixParameter());
         this.maxBufferedEntries = maxBufferedEntries;
         global::System.IO.Directory.CreateDirectory(directory);
         string fileName;
-        fileName = $"{fileNamePrefix}-{DateTimeOffset.Now.ToString(al.at.U())}{al.at.u()}";
+        fileName = $"{fileNamePrefix}-{DateTimeOffset.Now.ToString(LogTexts.FileTimestampFormat())}{LogTexts.LogFileExtension()}";
         filePath = global::System.IO.Path.Combine(directory, fileName);
-        latestFilePath = global::System.IO.Path.Combine(directory, latestLogFileName ?? al.at.aH());
+        latestFilePath = global::System.IO.Path.Combine(directory, latestLogFileName ?? LogTexts.LatestFileName());
         try
         {
             // CreateNew fails if a file with the same timestamped name already exists. Any failure
             // in this block leaves writer null, and file writes are then silently skipped while
             // recent lines are still kept.
             writer = new StreamWriter(new FileStream(GetFilePath(), FileMode.CreateNew, FileAccess.Write, FileShare.Read)) { AutoFlush = true };
-            WriteToFile(al.at.aa(), al.at.ah() + GetFilePath());
+            WriteToFile(LogTexts.InformationLevel(), LogTexts.LogFileLabel() + GetFilePath());
             // The pointer is written only after the file opens successfully.
             WriteLatestFilePointer();
         }
@@ -42,9 +42,9 @@ public sealed class RollingFileLogger : ILogWriter, ILogStore, IDisposable
 
     public string GetLatestFilePath() => latestFilePath;
 
-    public void WriteInformation(string message) => WriteInformationEntry(al.at.aI(), message);
+    public void WriteInformation(string message) => WriteInformationEntry(LogTexts.GeneralCategory(), message);
 
-    public void WriteDebug(string message) => WriteToFile(al.at.aA(), message);
+    public void WriteDebug(string message) => WriteToFile(LogTexts.DebugLevel(), message);
 
     /// <summary>
     /// Exception and error writes go only to the file, never to the recent-line buffer.
@@ -54,19 +54,19 @@ public sealed class RollingFileLogger : ILogWriter, ILogStore, IDisposable
     public void WriteInformationEntry(string category, string message)
     {
         AddRecentLine(message);
-        WriteToFile(al.at.aa(), message);
+        WriteToFile(LogTexts.InformationLevel(), message);
     }
 
     public void WriteWarningEntry(string category, string message)
     {
-        AddRecentLine(al.at.m() + message);
-        WriteToFile(al.at.aB(), message);
+        AddRecentLine(LogTexts.WarningPrefix() + message);
+        WriteToFile(LogTexts.WarningLevel(), message);
     }
 
     public void WriteErrorEntry(string category, string message)
     {
-        AddRecentLine(al.at.N() + message);
-        WriteToFile(al.at.ab(), message);
+        AddRecentLine(LogTexts.ErrorPrefix() + message);
+        WriteToFile(LogTexts.ErrorLevel(), message);
     }
 
     public IReadOnlyList<string> GetRecentLines(int count)
@@ -85,7 +85,7 @@ public sealed class RollingFileLogger : ILogWriter, ILogStore, IDisposable
         }
     }
 
-    public void WriteErrorWithException(Exception exception, string message, IReadOnlyDictionary<string, string>? properties = null) => WriteToFile(al.at.ab(), $"{message}{al.at.M()}{exception}");
+    public void WriteErrorWithException(Exception exception, string message, IReadOnlyDictionary<string, string>? properties = null) => WriteToFile(LogTexts.ErrorLevel(), $"{message}{LogTexts.ExceptionSeparator()}{exception}");
 
     public void ReportException(Exception exception, string message, IReadOnlyDictionary<string, string>? properties = null) => WriteErrorWithException(exception, message, properties);
 
@@ -99,7 +99,7 @@ public sealed class RollingFileLogger : ILogWriter, ILogStore, IDisposable
             }
             // The closing line is written before disposed is set, because WriteToFile ignores
             // writes once disposed is true.
-            WriteToFile(al.at.aa(), al.at.ai());
+            WriteToFile(LogTexts.InformationLevel(), LogTexts.LogClosedMessage());
             disposed = true;
             writer?.Dispose();
         }
@@ -111,7 +111,7 @@ public sealed class RollingFileLogger : ILogWriter, ILogStore, IDisposable
         timestamp = DateTimeOffset.Now;
         lock (sync)
         {
-            recentLines.Add($"{al.at.n()}{timestamp.ToString(al.at.x())}{al.at.O()}{message}");
+            recentLines.Add($"{LogTexts.OpeningBracket()}{timestamp.ToString(LogTexts.TimeFormat())}{LogTexts.ClosingBracket()}{message}");
             // Only one line is dropped per add, which is enough because the buffer grows by one
             // line at a time. With maxBufferedEntries at 0 or below, every added line is dropped
             // straight away.
@@ -130,7 +130,7 @@ public sealed class RollingFileLogger : ILogWriter, ILogStore, IDisposable
             {
                 return;
             }
-            writer?.WriteLine($"{DateTimeOffset.Now.ToString(al.at.y())}{al.at.aJ()}{category}{al.at.O()}{message}");
+            writer?.WriteLine($"{DateTimeOffset.Now.ToString(LogTexts.TimestampFormat())}{LogTexts.SpacedOpeningBracket()}{category}{LogTexts.ClosingBracket()}{message}");
         }
     }
 
@@ -143,7 +143,7 @@ public sealed class RollingFileLogger : ILogWriter, ILogStore, IDisposable
         catch
         {
             // A failed pointer write is logged as a warning into the log file itself.
-            WriteToFile(al.at.aB(), al.at.aj() + GetLatestFilePath());
+            WriteToFile(LogTexts.WarningLevel(), LogTexts.PointerWriteFailedMessage() + GetLatestFilePath());
         }
     }
 }
