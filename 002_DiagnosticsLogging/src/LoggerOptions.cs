@@ -7,7 +7,6 @@
  */
 using System;
 using System.Collections.Generic;
-using System.Runtime.InteropServices;
 using App.Strings;
 using Microsoft.Extensions.Logging;
 
@@ -193,19 +192,15 @@ namespace Diagnostics.Logging
             includeTimestamp = true;
             includeCategory = true;
             includeLevel = true;
-            var capacity = 6;
-            var localFunction = new List<string>(capacity);
-            // SetCount makes the six slots exist before the span fills them; without it the span
-            // would be empty and the assignments below would throw.
-            CollectionsMarshal.SetCount(localFunction, capacity);
-            var button = CollectionsMarshal.AsSpan(localFunction);
-            button[0] = StringResources.ResourceText10();
-            button[1] = StringResources.ResourceText11();
-            button[2] = StringResources.ResourceText12();
-            button[3] = StringResources.ResourceText13();
-            button[4] = StringResources.ResourceText14();
-            button[5] = StringResources.ResourceText15();
-            sensitiveKeys = localFunction;
+            sensitiveKeys = new List<string>
+            {
+                StringResources.ResourceText10(),
+                StringResources.ResourceText11(),
+                StringResources.ResourceText12(),
+                StringResources.ResourceText13(),
+                StringResources.ResourceText14(),
+                StringResources.ResourceText15()
+            };
         }
     }
 }
