@@ -9,13 +9,13 @@ public class ProgramTests
     public void ReadContent_IsAcceptedByValidation_WhileOtherAndBlankTextAreNot()
     {
         using ILoggerFactory loggerFactory = LoggerFactory.Create(_ => { });
-        ContentProvider contentProvider = AppStartup.CreateFileService(loggerFactory);
+        ContentProvider contentProvider = AppStartup.CreateContentProvider(loggerFactory);
 
         string content = contentProvider.ReadContent();
 
         Assert.Equal(Environment.MachineName, contentProvider.GetContentPair().Item1);
         Assert.NotEqual(contentProvider.GetContentText(), content);
-        Assert.Equal(content, AppStartup.CreateFileService(loggerFactory).ReadContent());
+        Assert.Equal(content, AppStartup.CreateContentProvider(loggerFactory).ReadContent());
         Assert.True(contentProvider.ValidatePolishLanguage(" " + content + " "));
         Assert.False(contentProvider.ValidatePolishLanguage(content + "x"));
         Assert.False(contentProvider.ValidatePolishLanguage("   "));

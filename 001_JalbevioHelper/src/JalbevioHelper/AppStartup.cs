@@ -8,7 +8,7 @@ namespace JalbevioHelper;
 /// </summary>
 internal static class AppStartup
 {
-    public static ContentProvider CreateFileService(ILoggerFactory loggerFactory)
+    public static ContentProvider CreateContentProvider(ILoggerFactory loggerFactory)
     {
         ILogger logger = loggerFactory.CreateLogger(StringTable.Message38());
         logger.LogInformation(StringTable.Message39());

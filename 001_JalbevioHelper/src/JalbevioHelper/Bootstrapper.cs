@@ -20,7 +20,7 @@ internal static class Bootstrapper
             logger.LogInformation(StringTable.Message32());
 
             // Inicjalizuj serwisy
-            ContentProvider contentProvider = AppStartup.CreateFileService(loggerFactory);
+            ContentProvider contentProvider = AppStartup.CreateContentProvider(loggerFactory);
             ConsoleView consoleView = new();
 
             // Zainicjalizuj aplikację

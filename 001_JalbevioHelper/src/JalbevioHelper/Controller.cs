@@ -90,11 +90,11 @@ internal sealed class Controller
         {
             case ConsoleView.MenuChoice.Option1:
                 _logger.LogInformation(StringTable.Message4());
-                ProcessProgram();
+                LoadContent();
                 break;
             case ConsoleView.MenuChoice.Option2:
                 _logger.LogInformation(StringTable.Message5());
-                TreatProgramWithRemarks();
+                CheckRemarks();
                 break;
             case ConsoleView.MenuChoice.Quit:
                 _logger.LogInformation(StringTable.Message6());
@@ -114,7 +114,7 @@ internal sealed class Controller
     /// <summary>
     /// Odczytuje treść i zapisuje ją do wyświetlenia.
     /// </summary>
-    private void ProcessProgram()
+    private void LoadContent()
     {
         _logger.LogDebug(StringTable.Message8());
 
@@ -130,7 +130,7 @@ internal sealed class Controller
     /// <summary>
     /// Pobiera uwagi od użytkownika i sprawdza ich poprawność.
     /// </summary>
-    private void TreatProgramWithRemarks()
+    private void CheckRemarks()
     {
         // Pobranie treści dodatkowej uwagi od użytkownika
         string? remarks = _consoleView.PromptForInput();
