@@ -93,12 +93,12 @@ namespace Diagnostics.Logging
         private static string FormatStructuredScope(LogEntry entry)
         {
             if (entry.Properties is null ||
-                !entry.Properties.TryGetValue(StringResources.ResourceText35(), out var marker))
+                !entry.Properties.TryGetValue(StringResources.StateKey(), out var marker))
             {
                 return null;
             }
 
-            return $"{marker}{StringResources.ResourceText38()}{LogFormatter.Sanitize(entry.GetMessage())}";
+            return $"{marker}{StringResources.MarkerSeparator()}{LogFormatter.Sanitize(entry.GetMessage())}";
         }
     }
 }

@@ -46,7 +46,7 @@ namespace Diagnostics.Logging
                 {
                     // Without a configured name, the file name is the current local time in a
                     // resource format, followed by a resource suffix.
-                    fileName = $"{DateTimeOffset.Now.ToString(StringResources.ResourceText40())}{StringResources.ResourceText41()}";
+                    fileName = $"{DateTimeOffset.Now.ToString(StringResources.FileTimestampFormat())}{StringResources.LogFileExtension()}";
                 }
 
                 var path = Path.Combine(directory, fileName);
@@ -200,7 +200,7 @@ namespace Diagnostics.Logging
                 cipherBytes.Length);
 
             return FormattableString.Invariant(
-                $"{StringResources.ResourceText42()}{Convert.ToBase64String(payload)}");
+                $"{StringResources.EncryptedLinePrefix()}{Convert.ToBase64String(payload)}");
         }
 
         private static string ResolveDirectory(
@@ -209,9 +209,9 @@ namespace Diagnostics.Logging
             return Path.Combine(
                 Environment.GetFolderPath(
                     Environment.SpecialFolder.ApplicationData),
-                StringResources.ResourceText43(),
+                StringResources.ApplicationDataFolder(),
                 SafeFileSegment(applicationCode),
-                StringResources.ResourceText44());
+                StringResources.LogsFolder());
         }
 
         /// <summary>

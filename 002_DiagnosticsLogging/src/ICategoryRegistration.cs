@@ -42,8 +42,8 @@ namespace Diagnostics.Logging
         public override string ToString()
         {
             var builder = new StringBuilder();
-            builder.Append(StringResources.ResourceText00());
-            builder.Append(StringResources.ResourceText01());
+            builder.Append(StringResources.RegistrationTypeName());
+            builder.Append(StringResources.OpeningBrace());
 
             if (PrintMembers(builder))
             {
@@ -56,9 +56,9 @@ namespace Diagnostics.Logging
 
         private bool PrintMembers(StringBuilder builder)
         {
-            builder.Append(StringResources.ResourceText02());
+            builder.Append(StringResources.TypeLabel());
             builder.Append(GetServiceType());
-            builder.Append(StringResources.ResourceText03());
+            builder.Append(StringResources.CategoryLabel());
             builder.Append(GetName());
             return true;
         }

@@ -105,8 +105,8 @@ namespace Diagnostics.Logging
         public override string ToString()
         {
             var builder = new StringBuilder();
-            builder.Append(StringResources.ResourceText16());
-            builder.Append(StringResources.ResourceText01());
+            builder.Append(StringResources.EntryTypeName());
+            builder.Append(StringResources.OpeningBrace());
             if (PrintMembers(builder))
             {
                 builder.Append(' ');
@@ -118,21 +118,21 @@ namespace Diagnostics.Logging
 
         private bool PrintMembers(StringBuilder builder)
         {
-            builder.Append(StringResources.ResourceText17());
+            builder.Append(StringResources.TimestampLabel());
             builder.Append(GetTimestamp().ToString());
-            builder.Append(StringResources.ResourceText18());
+            builder.Append(StringResources.LevelLabel());
             builder.Append(GetLevel().ToString());
-            builder.Append(StringResources.ResourceText03());
+            builder.Append(StringResources.CategoryLabel());
             builder.Append(GetCategory());
-            builder.Append(StringResources.ResourceText19());
+            builder.Append(StringResources.EventIdLabel());
             builder.Append(GetEventId().ToString());
-            builder.Append(StringResources.ResourceText20());
+            builder.Append(StringResources.MessageLabel());
             builder.Append(GetMessage());
-            builder.Append(StringResources.ResourceText21());
+            builder.Append(StringResources.ExceptionLabel());
             builder.Append(Exception);
-            builder.Append(StringResources.ResourceText22());
+            builder.Append(StringResources.ScopesLabel());
             builder.Append(Scopes);
-            builder.Append(StringResources.ResourceText23());
+            builder.Append(StringResources.PropertiesLabel());
             builder.Append(Properties);
             return true;
         }

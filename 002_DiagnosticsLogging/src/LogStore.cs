@@ -26,7 +26,7 @@ namespace Diagnostics.Logging
                 ? default
                 : _logger.BeginScope(properties.ToDictionary(pair => pair.Key, pair => (object?)pair.Value));
 
-            _logger.LogError(exception, StringResources.ResourceText39(), message);
+            _logger.LogError(exception, StringResources.ExceptionMessageTemplate(), message);
         }
     }
 }

@@ -23,7 +23,7 @@ namespace Diagnostics.Logging
         {
             Write(
                 Microsoft.Extensions.Logging.LogLevel.Information,
-                StringResources.ResourceText29(),
+                StringResources.StartMarker(),
                 message);
         }
 
@@ -33,16 +33,16 @@ namespace Diagnostics.Logging
             // scope.
             Write(
                 Microsoft.Extensions.Logging.LogLevel.Information,
-                StringResources.ResourceText30(),
+                StringResources.StopMarker(),
                 message,
-                StringResources.ResourceText31());
+                StringResources.CompletedOutcome());
         }
 
         public void Pause(string message)
         {
             Write(
                 Microsoft.Extensions.Logging.LogLevel.Warning,
-                StringResources.ResourceText32(),
+                StringResources.PauseMarker(),
                 message);
         }
 
@@ -50,7 +50,7 @@ namespace Diagnostics.Logging
         {
             Write(
                 Microsoft.Extensions.Logging.LogLevel.Information,
-                StringResources.ResourceText33(),
+                StringResources.ResumeMarker(),
                 message);
         }
 
@@ -58,7 +58,7 @@ namespace Diagnostics.Logging
         {
             Write(
                 Microsoft.Extensions.Logging.LogLevel.Debug,
-                StringResources.ResourceText34(),
+                StringResources.CancelMarker(),
                 message);
         }
 
@@ -72,15 +72,15 @@ namespace Diagnostics.Logging
             // properties when it chooses its short format.
             var scope = new Dictionary<string, object?>
             {
-                [StringResources.ResourceText35()] = marker,
-                [StringResources.ResourceText36()] = outcome
+                [StringResources.StateKey()] = marker,
+                [StringResources.OutcomeKey()] = outcome
             };
 
             using (_logger.BeginScope(scope))
             {
                 // The message is passed as an argument to a fixed template, not as the template
                 // itself, so braces inside it are not read as placeholders.
-                _logger.Log(level, StringResources.ResourceText37(), message);
+                _logger.Log(level, StringResources.StateMessageTemplate(), message);
             }
         }
     }

@@ -32,12 +32,12 @@ namespace Diagnostics.Logging
 
         public void RecordWithPrefix(string category, string message)
         {
-            AddLine(category, StringResources.ResourceText25() + message);
+            AddLine(category, StringResources.WarningPrefix() + message);
         }
 
         public void SetProperty(string category, string message)
         {
-            AddLine(category, StringResources.ResourceText26() + message);
+            AddLine(category, StringResources.ErrorPrefix() + message);
         }
 
         /// <summary>
@@ -75,7 +75,7 @@ namespace Diagnostics.Logging
         {
             lock (_sync)
             {
-                _lines.Add(StringResources.ResourceText27() + category + StringResources.ResourceText28() + message);
+                _lines.Add(StringResources.OpeningBracket() + category + StringResources.ClosingBracket() + message);
                 // At most one line is removed per add, which holds the list at capacity: with the
                 // default of 100, the 101st add drops the first line.
                 if (_lines.Count > _capacity)

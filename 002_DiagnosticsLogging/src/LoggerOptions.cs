@@ -159,11 +159,11 @@ namespace Diagnostics.Logging
         {
             ArgumentException.ThrowIfNullOrWhiteSpace(
                 key,
-                StringResources.ResourceText06());
+                StringResources.KeyParameter());
 
             SetEncryptionKey(
                 Environment.GetEnvironmentVariable(
-                    StringResources.ResourceText07()) is null
+                    StringResources.InternalDeviceVariable()) is null
                     ? key
                     : null);
         }
@@ -175,7 +175,7 @@ namespace Diagnostics.Logging
         {
             ArgumentException.ThrowIfNullOrWhiteSpace(
                 key,
-                StringResources.ResourceText06());
+                StringResources.KeyParameter());
 
             SetEncryptionKey(key);
         }
@@ -186,20 +186,20 @@ namespace Diagnostics.Logging
         /// </summary>
         public LoggerOptions()
         {
-            logDirectory = StringResources.ResourceText08();
-            defaultCategory = StringResources.ResourceText09();
+            logDirectory = StringResources.DefaultLogDirectory();
+            defaultCategory = StringResources.DefaultCategory();
             minimumLevel = LogLevel.Information;
             includeTimestamp = true;
             includeCategory = true;
             includeLevel = true;
             sensitiveKeys = new List<string>
             {
-                StringResources.ResourceText10(),
-                StringResources.ResourceText11(),
-                StringResources.ResourceText12(),
-                StringResources.ResourceText13(),
-                StringResources.ResourceText14(),
-                StringResources.ResourceText15()
+                StringResources.SensitiveKeyPassword(),
+                StringResources.SensitiveKeySecret(),
+                StringResources.SensitiveKeyToken(),
+                StringResources.SensitiveKeyApiKey(),
+                StringResources.SensitiveKeyAuthorization(),
+                StringResources.SensitiveKeyConnectionString()
             };
         }
     }

@@ -17,8 +17,8 @@ namespace Diagnostics.Logging
         {
             // A blank category is rejected. An empty types array adds nothing and returns the
             // collection unchanged.
-            ArgumentException.ThrowIfNullOrWhiteSpace(category, StringResources.ResourceText04());
-            ArgumentNullException.ThrowIfNull(types, StringResources.ResourceText05());
+            ArgumentException.ThrowIfNullOrWhiteSpace(category, StringResources.CategoryParameter());
+            ArgumentNullException.ThrowIfNull(types, StringResources.TypesParameter());
 
             foreach (var type in types)
             {
