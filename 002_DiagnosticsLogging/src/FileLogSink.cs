@@ -46,7 +46,7 @@ namespace Diagnostics.Logging
                 {
                     // Without a configured name, the file name is the current local time in a
                     // resource format, followed by a resource suffix.
-                    fileName = $"{DateTimeOffset.Now.ToString(StringResources.FileTimestampFormat())}{StringResources.LogFileExtension()}";
+                    fileName = $"{DateTimeOffset.Now.ToString(LogTexts.FileTimestampFormat())}{LogTexts.LogFileExtension()}";
                 }
 
                 var path = Path.Combine(directory, fileName);

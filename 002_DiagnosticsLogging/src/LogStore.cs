@@ -4,7 +4,6 @@
  */
 using System;
 using System.Collections.Generic;
-using App.Strings;
 using Microsoft.Extensions.Logging;
 
 namespace Diagnostics.Logging
@@ -26,7 +25,7 @@ namespace Diagnostics.Logging
                 ? default
                 : _logger.BeginScope(properties.ToDictionary(pair => pair.Key, pair => (object?)pair.Value));
 
-            _logger.LogError(exception, StringResources.ExceptionMessageTemplate(), message);
+            _logger.LogError(exception, LogTexts.MessageTemplate(), message);
         }
     }
 }

@@ -80,7 +80,7 @@ namespace Diagnostics.Logging
             {
                 // The message is passed as an argument to a fixed template, not as the template
                 // itself, so braces inside it are not read as placeholders.
-                _logger.Log(level, StringResources.StateMessageTemplate(), message);
+                _logger.Log(level, LogTexts.MessageTemplate(), message);
             }
         }
     }

@@ -1,6 +1,6 @@
 /*
- * Resource texts of the formatter, the rolling file logger and the logging extensions: level
- * names, date-time formats, separators, escape pairs, file names and templates.
+ * Resource texts shared by the formatter, the loggers, the sinks and the logging extensions: level
+ * names, date-time formats, separators, line prefixes, escape pairs, file names and templates.
  */
 namespace Diagnostics.Logging;
 

@@ -6,7 +6,6 @@
  */
 using System.Collections.Generic;
 using System.Linq;
-using App.Strings;
 
 namespace Diagnostics.Logging
 {
@@ -32,12 +31,12 @@ namespace Diagnostics.Logging
 
         public void RecordWithPrefix(string category, string message)
         {
-            AddLine(category, StringResources.WarningPrefix() + message);
+            AddLine(category, LogTexts.WarningPrefix() + message);
         }
 
         public void SetProperty(string category, string message)
         {
-            AddLine(category, StringResources.ErrorPrefix() + message);
+            AddLine(category, LogTexts.ErrorPrefix() + message);
         }
 
         /// <summary>
@@ -75,7 +74,7 @@ namespace Diagnostics.Logging
         {
             lock (_sync)
             {
-                _lines.Add(StringResources.OpeningBracket() + category + StringResources.ClosingBracket() + message);
+                _lines.Add(LogTexts.OpeningBracket() + category + LogTexts.ClosingBracket() + message);
                 // At most one line is removed per add, which holds the list at capacity: with the
                 // default of 100, the 101st add drops the first line.
                 if (_lines.Count > _capacity)

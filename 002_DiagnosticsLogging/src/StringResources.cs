@@ -1,6 +1,6 @@
 /*
  * The library's resource texts: labels of the ToString forms, parameter names, default option
- * values, the file sink's names and formats, and the markers and templates of the loggers.
+ * values, the file sink's prefix and folder names, and the markers of LogTarget.
  */
 using Diagnostics.Logging;
 
@@ -32,10 +32,6 @@ namespace App.Strings
         public static string ExceptionLabel() => ", Exception = ";
         public static string ScopesLabel() => ", Scopes = ";
         public static string PropertiesLabel() => ", Properties = ";
-        public static string WarningPrefix() => "WARNING: ";
-        public static string ErrorPrefix() => "ERROR: ";
-        public static string OpeningBracket() => "[";
-        public static string ClosingBracket() => "] ";
         public static string StartMarker() => "START";
         public static string StopMarker() => "STOP";
         public static string CompletedOutcome() => "Completed";
@@ -44,11 +40,7 @@ namespace App.Strings
         public static string CancelMarker() => "CANCEL";
         public static string StateKey() => "State";
         public static string OutcomeKey() => "Outcome";
-        public static string StateMessageTemplate() => "{Message}";
         public static string MarkerSeparator() => ": ";
-        public static string ExceptionMessageTemplate() => "{Message}";
-        public static string FileTimestampFormat() => "yyyyMMdd-HHmmss";
-        public static string LogFileExtension() => ".log";
         public static string EncryptedLinePrefix() => "ENC:";
         public static string ApplicationDataFolder() => "DiagnosticsLogging";
         public static string LogsFolder() => "logs";
